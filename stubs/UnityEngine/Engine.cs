@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public class Timer { public MonoBehaviour owner; public float due; public string method; public IEnumerator routine; }
+        internal class Timer { public MonoBehaviour owner; public float due; public string method; public IEnumerator routine; }
 
         internal static List<Timer> timers = new List<Timer>();
         internal static List<Object> doomed = new List<Object>();
