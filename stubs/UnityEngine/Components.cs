@@ -90,8 +90,8 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center, size = new Vector3(1, 1, 1);
-        internal override (Vector3, Vector3) Box() => (transform.position + center - size * 0.5f, transform.position + center + size * 0.5f);
+        public Vector3 size = new Vector3(1, 1, 1);
+        internal override (Vector3, Vector3) Box() => (transform.position - size * 0.5f, transform.position + size * 0.5f);
     }
 
     public class CharacterController : Collider
