@@ -239,13 +239,13 @@ public class Main_Menu : MonoBehaviour
 
     public Main_Menu()
     {
-        ButtonWidth = Screen.width * 0.1f;
-        MenuWidth = Screen.width / 1.2f;
-        gap = ButtonWidth / 5;
     }
 
     public virtual void Start()
     {
+        ButtonWidth = Screen.width * 0.1f;
+        MenuWidth = Screen.width / 1.2f;
+        gap = ButtonWidth / 5;
     }
 
     public virtual void Update()

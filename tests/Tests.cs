@@ -102,7 +102,7 @@ public class Jobs : Fresh
     public void J2_PopupPlayLoadsRunAtNormalSpeed()
     {
         Game.Load("mainmenu");
-        Game.Wait(0.1f);
+        Assert.Contains("button play (640, 533.3, 256, 256)", Shown());
         Time.timeScale = 0;
         Game.Tap(700, 700);
         Assert.Contains("load RingRunway", Game.Events);

@@ -19,6 +19,7 @@ namespace UnityEngine
         public static Action<string> build;
         public static List<string> events = new List<string>(), drawn = new List<string>();
         public static bool quit;
+        internal static bool constructing;
 
         internal static void Call(MonoBehaviour b, string method, object value = null)
         {
@@ -116,9 +117,12 @@ namespace UnityEngine
         public static bool GetKeyUp(KeyCode key) => key == keyUp;
     }
 
+    // As in Unity, a MonoBehaviour constructor may not read the screen; Awake or Start may.
     public static class Screen
     {
-        public static int width = 1280, height = 800;
+        static int Read(int size) => Engine.constructing ? throw new InvalidOperationException("Screen read from a MonoBehaviour constructor") : size;
+        public static int width => Read(1280);
+        public static int height => Read(800);
     }
 
     public static class PlayerPrefs

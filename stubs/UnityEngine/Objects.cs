@@ -59,7 +59,9 @@ namespace UnityEngine
 
         public Component AddComponent(Type t)
         {
-            var c = (Component)Activator.CreateInstance(t);
+            Component c;
+            Engine.constructing = typeof(MonoBehaviour).IsAssignableFrom(t);
+            try { c = (Component)Activator.CreateInstance(t); } finally { Engine.constructing = false; }
             c.gameObject = this;
             components.Add(c);
             return c;
