@@ -4,8 +4,8 @@ using UnityEngine;
 [Serializable]
 public class Bridge_Hurdle : MonoBehaviour
 {
-    private float z_Max;
-    private float z_Min;
+    private float x_Max;
+    private float x_Min;
     public bool change_;
 
     public Bridge_Hurdle()
@@ -16,17 +16,17 @@ public class Bridge_Hurdle : MonoBehaviour
     {
         // The bridge sweeps 12 units either side of its start x. At 3 units/s, crossing the
         // 24-unit span takes 8 s.
-        z_Max = gameObject.transform.position.x + 12;
-        z_Min = gameObject.transform.position.x - 12;
+        x_Max = gameObject.transform.position.x + 12;
+        x_Min = gameObject.transform.position.x - 12;
     }
 
     public virtual void Update()
     {
-        // While change_ is true the bridge moves toward z_Min, otherwise toward z_Max. The last
+        // While change_ is true the bridge moves toward x_Min, otherwise toward x_Max. The last
         // step can overshoot a limit by one frame's movement.
         if (change_)
         {
-            if (gameObject.transform.position.x > z_Min)
+            if (gameObject.transform.position.x > x_Min)
             {
                 float next_Point = gameObject.transform.position.x - Time.deltaTime * 3;
                 Vector3 temp = gameObject.transform.position;
@@ -36,7 +36,7 @@ public class Bridge_Hurdle : MonoBehaviour
             else
                 change_ = false;
         }
-        else if (gameObject.transform.position.x < z_Max)
+        else if (gameObject.transform.position.x < x_Max)
         {
             float next_Point = gameObject.transform.position.x + Time.deltaTime * 3;
             Vector3 temp = gameObject.transform.position;

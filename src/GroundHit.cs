@@ -17,7 +17,7 @@ public class GroundHit : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        float distance = GetDistancce();
+        float distance = GetDistance();
         // The ray starts 10 units above the object, so 10.3 allows 0.3 units of gap before
         // ground_hit clears.
         if (!(distance > 10.3))
@@ -26,7 +26,7 @@ public class GroundHit : MonoBehaviour
             ground_hit = false;
     }
 
-    public virtual float GetDistancce()
+    public virtual float GetDistance()
     {
         RaycastHit hit = default(RaycastHit);
         Debug.DrawRay(new Vector3(transform.position.x, transform.position.y + 10, transform.position.z), Vector3.down * 100, Color.green);

@@ -46,10 +46,10 @@ public virtual void OnEndGame()
 
 	enabled = false;
 }
- private Vector3 umar;
+ private Vector3 jumpDirection;
  [System.NonSerialized]public static Vector3 last_position;
  [System.NonSerialized]public static Vector3 last_rotation;
- private float mango;
+ private float slowdown;
  private float high;
  /// <summary>
  /// Jumps taken since the last landing; a new jump needs jnum to be 0, and landing sets it back to
@@ -58,11 +58,11 @@ public virtual void OnEndGame()
  private int jnum;//2 number allowed for dual jump
  private int score;
  [System.NonSerialized]public static int coinCount;
- private bool amin;
- private bool r;
- private bool isgp;//is game paused?
- private bool isgo;//is game over?
- private bool can_jump;
+ private bool slowingDown;
+ private bool running;
+ private bool isPaused;
+ private bool isGameOver;
+ private bool jumpLocked;
  [System.NonSerialized] public static bool halka;
  [System.NonSerialized] public static bool showSlideDownHint;
  [System.NonSerialized] public static bool showSingleJumpHint;
@@ -71,14 +71,14 @@ public virtual void OnEndGame()
 
  public virtual System.Collections.IEnumerator death()
  {
-	 r=false;
+	 running=false;
 yield return new WaitForSeconds(0.2f);
 
  yield return new WaitForSeconds (2);
  // Run coins are added to the stored total "cc" here, so the revive check and its deduction both
  // see this run's coins already counted.
  PlayerPrefs.SetInt("cc",coinCount + PlayerPrefs.GetInt("cc"));
- isgo=true;
+ isGameOver=true;
 // Score is elapsed run time times 4.167, rounded up, so 10 seconds gives 42; the HUD uses the same
 // formula so both match.
 score=Mathf.CeilToInt(time*4.167f);
@@ -86,7 +86,7 @@ if(score>high)
  PlayerPrefs.SetInt("high",score);
  // Freezing time here also stops the 0.2 s and 2 s waits above, so this must stay the last step.
  Time.timeScale=0;
-}public virtual float GetDistancce() {
+}public virtual float GetDistance() {
 	 RaycastHit hit=new RaycastHit();
 	 Debug.DrawRay(new Vector3(transform.position.x, transform.position.y, transform.position.z), Vector3.down * 100, Color.green);
 	 Physics.Raycast(new Vector3(transform.position.x, transform.position.y, transform.position.z), Vector3.down, out hit, 100);
@@ -140,34 +140,34 @@ public virtual IEnumerator jump_sound()
  // Update is called once per frame
  public virtual void Update () {
 	 	// After a jump, forward speed falls from 50 times the facing direction to zero over half a
-	 	// second (mango rises by 2 per second).
-	 	if(amin)
+	 	// second (slowdown rises by 2 per second).
+	 	if(slowingDown)
 	 		{
-	 			mango+=Time.deltaTime*2;
-	 			velocity.x=Mathf.Lerp(umar.x*50, 0, mango);
-	 			velocity.z=Mathf.Lerp(umar.z*50, 0, mango);
+	 			slowdown+=Time.deltaTime*2;
+	 			velocity.x=Mathf.Lerp(jumpDirection.x*50, 0, slowdown);
+	 			velocity.z=Mathf.Lerp(jumpDirection.z*50, 0, slowdown);
 	 			if(velocity.x==0&&velocity.z==0)
 	 			{
-	 				mango=0;
-	 				amin=false;
+	 				slowdown=0;
+	 				slowingDown=false;
 	 			}
 	 		}
 	 		if(Input.GetKeyUp(KeyCode.Escape)){
-	 			if(!isgo){
-	 			if(isgp){
+	 			if(!isGameOver){
+	 			if(isPaused){
 	 			Time.timeScale=1;
-	 			isgp=false;
+	 			isPaused=false;
 	 		}
-	 			else if(!isgp){
+	 			else if(!isPaused){
 	 			Time.timeScale=0;
-	 			isgp=true;
+	 			isPaused=true;
 	 		}
 	 			}
 	 		}
-	 	if(r)time+=Time.deltaTime;
+	 	if(running)time+=Time.deltaTime;
  if (Input.GetMouseButtonDown(0)) {
 	 // The first tap while Idle starts the run timer; later taps record where a swipe begins.
-	 if(anim.GetCurrentAnimatorStateInfo(0).IsName("Base Layer.Idle"))r=true;
+	 if(anim.GetCurrentAnimatorStateInfo(0).IsName("Base Layer.Idle"))running=true;
 		if(anim.GetFloat("Run")>=1)pos=Input.mousePosition;
 		else{
 			anim.SetFloat("Run", 1.0f);	
@@ -185,10 +185,10 @@ public virtual IEnumerator jump_sound()
 	if(Mathf.Abs(mag.x)<Mathf.Abs(mag.y))
 	{
 		
-		if(pos.y<Input.mousePosition.y&&jnum<=1&&!isgo&&!isgp)
+		if(pos.y<Input.mousePosition.y&&jnum<=1&&!isGameOver&&!isPaused)
 		{
 			 velocity=character.velocity;
-			 umar=gameCharacter.transform.forward;
+			 jumpDirection=gameCharacter.transform.forward;
 			// Swiping while a hint shows unfreezes time and stores the hint as seen so it never
 			// shows again.
 			if(showSingleJumpHint){Time.timeScale=1;
@@ -198,15 +198,15 @@ public virtual IEnumerator jump_sound()
 				}
 			if(jnum==0)
 			{
-				// can_jump stays true until ytrewq runs 0.02 s after landing, which blocks a new
+				// jumpLocked stays true until ytrewq runs 0.02 s after landing, which blocks a new
 				// jump on the landing frame.
-				if(anim.GetCurrentAnimatorStateInfo(0).IsName("Base Layer.Run Cat") && !anim.GetBool("Jump")&&!anim.GetBool("jump2") && !can_jump)
+				if(anim.GetCurrentAnimatorStateInfo(0).IsName("Base Layer.Run Cat") && !anim.GetBool("Jump")&&!anim.GetBool("jump2") && !jumpLocked)
 				{
 				jnum++;
 				anim.SetBool("Jump",true);
-				can_jump=true;
-				velocity.x=umar.x*40;
-				velocity.z=umar.z*40;velocity.y=jumpSpeed;
+				jumpLocked=true;
+				velocity.x=jumpDirection.x*40;
+				velocity.z=jumpDirection.z*40;velocity.y=jumpSpeed;
 				if(PlayerPrefs.GetInt("sound")==0)
 				StartCoroutine(jump_sound());
 				}
@@ -214,7 +214,7 @@ public virtual IEnumerator jump_sound()
 			}
 			
 	}
-	else if(pos.y>Input.mousePosition.y&&!isgo&&!isgp){
+	else if(pos.y>Input.mousePosition.y&&!isGameOver&&!isPaused){
 			if(showSlideDownHint){Time.timeScale=1;
 						PlayerPrefs.SetInt("fsd",1);
 						showSlideDownHint=false;
@@ -295,13 +295,13 @@ public virtual IEnumerator jump_sound()
 public virtual void ytrewq()
 {
 Debug.Log("Single");
-can_jump=false;
+jumpLocked=false;
  }
 public virtual void asdf()=>Invoke("fdsa", 1.0f);
 public virtual void fdsa()
 {
 Debug.Log("Double");
-can_jump=false;
+jumpLocked=false;
  }
 	
 	public GUISkin gui;
@@ -316,7 +316,7 @@ private float j_time;
  public virtual void OnGUI () {
  	//load new Scaling
  	AutoResize (1280,800);
- 	if(isgo)
+ 	if(isGameOver)
  	{
  		// Revive is offered only when a checkpoint was saved and the stored total holds at least
  		// 100 coins; otherwise the game-over panel shows.
@@ -360,7 +360,7 @@ private float j_time;
 				// Takes 100 plus this run's coins off the total; "cc" is not reset, so the next
 				// death adds coinCount to it again.
 				PlayerPrefs.SetInt("cc",PlayerPrefs.GetInt("cc")-100-coinCount);
-				isgo=false;
+				isGameOver=false;
         cameraFollow.Cam_y=25;
         cameraFollow.dis_=75;
 		}
@@ -375,7 +375,7 @@ private float j_time;
 		
  	}
  	else{
- 		if(isgp)
+ 		if(isPaused)
 		{
 			// Uses the gameover size to place the paused texture, so both textures need the same
 			// size.
@@ -386,7 +386,7 @@ private float j_time;
 				Application.LoadLevel(Application.loadedLevelName);
 			if(GUI.Button(new Rect(870, 440, 120, 115),"",resume))
 			{
-				isgp=false;
+				isPaused=false;
 				Time.timeScale=1;
 			}
 		}
@@ -403,7 +403,7 @@ private float j_time;
 			if(GUI.Button(new Rect(10,200,100,100),"",pause))
 			{
 				 Time.timeScale=0;
-				 isgp=true;	
+				 isPaused=true;	
 			}
       if(showSlideDownHint)GUI.DrawTexture(new Rect(0, 0, 1280, 800),slide_down);
       if(showSingleJumpHint)GUI.DrawTexture(new Rect(0, 0, 1280, 800),s_jump);

@@ -14,9 +14,9 @@ public virtual IEnumerator play_sound()
  {
 	 audio.PlayOneShot(murda);
 	 yield return new WaitForSeconds(5);
-	 can_play_sound=false;
+	 sound_playing=false;
 	 }
-private bool can_play_sound=false;
+private bool sound_playing=false;
   public virtual void OnTriggerEnter(Collider other) {
 	  if(other.gameObject.tag.Equals("Hurdle"))
 	  	 {
@@ -28,10 +28,10 @@ private bool can_play_sound=false;
 	  	 	 Time.timeScale=0; 
 	  	 	  
 	  	 	  }
-	  	 // can_play_sound blocks repeat death sounds for 5 seconds after the sound starts.
-	  	 if(PlayerPrefs.GetInt("sound")==0&&!can_play_sound)
+	  	 // sound_playing blocks repeat death sounds for 5 seconds after the sound starts.
+	  	 if(PlayerPrefs.GetInt("sound")==0&&!sound_playing)
 	  	 {
-	  	 	 can_play_sound=true;
+	  	 	 sound_playing=true;
 	  	StartCoroutine(play_sound());
 	  	 }
 	  	 gameObject.SendMessage("Stop");
