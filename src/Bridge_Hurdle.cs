@@ -28,9 +28,8 @@ public class Bridge_Hurdle : MonoBehaviour
         {
             if (gameObject.transform.position.x > x_Min)
             {
-                float next_Point = gameObject.transform.position.x - Time.deltaTime * 3;
                 Vector3 temp = gameObject.transform.position;
-                temp.x = next_Point;
+                temp.x -= Time.deltaTime * 3;
                 gameObject.transform.position = temp;
             }
             else
@@ -38,9 +37,8 @@ public class Bridge_Hurdle : MonoBehaviour
         }
         else if (gameObject.transform.position.x < x_Max)
         {
-            float next_Point = gameObject.transform.position.x + Time.deltaTime * 3;
             Vector3 temp = gameObject.transform.position;
-            temp.x = next_Point;
+            temp.x += Time.deltaTime * 3;
             gameObject.transform.position = temp;
         }
         else

@@ -88,8 +88,8 @@ if(score>high)
  Time.timeScale=0;
 }public virtual float GetDistance() {
 	 RaycastHit hit=new RaycastHit();
-	 Debug.DrawRay(new Vector3(transform.position.x, transform.position.y, transform.position.z), Vector3.down * 100, Color.green);
-	 Physics.Raycast(new Vector3(transform.position.x, transform.position.y, transform.position.z), Vector3.down, out hit, 100);
+	 Debug.DrawRay(transform.position, Vector3.down * 100, Color.green);
+	 Physics.Raycast(transform.position, Vector3.down, out hit, 100);
 	 return hit.distance;
 	 }
 
@@ -240,18 +240,16 @@ public virtual IEnumerator jump_sound()
 	 				character.height=anim.GetFloat("ColliderHeight");
 	 				// This overwrites the Animator's ColliderHeight with a fixed 0.9.
 	 				character.height=0.9f;
-	 				var tmp=0.5f;
 	 				var all=character.center;
-	 				all.y=tmp;
+	 				all.y=0.5f;
 	 				character.center=all;
 	 		}
 	 	else
 	 	{
 	 		if(character.height != 1.25f )
 			{
-				var tmp=0.62f;
 				var all=character.center;
-				all.y=tmp;
+				all.y=0.62f;
 				character.center=all;
 	 				character.height=1.25f;
 			}
@@ -345,17 +343,14 @@ private float j_time;
 				anim.SetBool("Roll",false);
 				anim.SetFloat("Run",0);
 				gameObject.transform.position=last_position;
-				float tmp=last_rotation.x;
 				var rot=gameObject.transform.eulerAngles;
-				rot.x=tmp;
+				rot.x=last_rotation.x;
 				gameObject.transform.eulerAngles=rot;
-				tmp=last_rotation.y;
 				rot=gameObject.transform.eulerAngles;
-				rot.y=tmp;
+				rot.y=last_rotation.y;
 				gameObject.transform.eulerAngles=rot;
-				tmp=last_rotation.z;
 				rot=gameObject.transform.eulerAngles;
-				rot.z=tmp;
+				rot.z=last_rotation.z;
 				gameObject.transform.eulerAngles=rot;
 				// Takes 100 plus this run's coins off the total; "cc" is not reset, so the next
 				// death adds coinCount to it again.
@@ -392,11 +387,10 @@ private float j_time;
 		}
 		else{
       GUI.DrawTexture(new Rect((1280-score_bg.width), 10, score_bg.width, score_bg.height), score_bg);
-      var high_=high;
       
-			GUI.Label(new Rect(1090,70,210,100), (Mathf.CeilToInt(time*4.167f)).ToString(),labelStyle);
+			GUI.Label(new Rect(1090,70,210,100), Mathf.CeilToInt(time*4.167f).ToString(),labelStyle);
       GUI.DrawTexture(new Rect((1280-bscore_bg.width),140, bscore_bg.width, bscore_bg.height), bscore_bg);
-      GUI.Label(new Rect(1090,197,210,100), high_.ToString(),labelStyle);
+      GUI.Label(new Rect(1090,197,210,100), high.ToString(),labelStyle);
 
       GUI.DrawTexture(new Rect(10, 10, coin_bg.width, coin_bg.height), coin_bg);
       GUI.Label(new Rect(170,47,100,coin_bg.height), coinCount.ToString(),labelStyle);

@@ -43,8 +43,7 @@ public class ShowFps : MonoBehaviour
         {
             if (!gui)
             {
-                GameObject go = new GameObject("FPS Display", new Type[] { typeof(GUIText) })
-                ;
+                GameObject go = new GameObject("FPS Display", new Type[] { typeof(GUIText) });
                 // The display object stays out of the hierarchy and is never saved with the scene.
                 go.hideFlags = HideFlags.HideAndDontSave;
                 go.transform.position = new Vector3(0, 0, 0);
