@@ -306,7 +306,7 @@ jumpLocked=false;
 	public int Swidth=1280;
 	public int Sheight=800;
     public GroundHit Ground_;
-	public Vector2 pos=new Vector2(0,0);
+	public Vector2 pos=Vector2.zero;
  [System.NonSerialized]public static float time;
  public float JUMP_time=1;
 private float j_time;

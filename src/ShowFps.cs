@@ -46,7 +46,7 @@ public class ShowFps : MonoBehaviour
                 GameObject go = new GameObject("FPS Display", new Type[] { typeof(GUIText) });
                 // The display object stays out of the hierarchy and is never saved with the scene.
                 go.hideFlags = HideFlags.HideAndDontSave;
-                go.transform.position = new Vector3(0, 0, 0);
+                go.transform.position = Vector3.zero;
                 gui = go.guiText;
                 gui.pixelOffset = new Vector2(5, 55);
             }

@@ -43,7 +43,7 @@ public Texture load_text;
 						audio.PlayOneShot(click_sound);
 
   		// Escape opens the quit dialog from the main screen and returns to it from help or quit.
-  		if(isplay){isquit=true;ishelp=false;;isplay=false;}
+  		if(isplay){isquit=true;ishelp=false;isplay=false;}
   	else if(ishelp){isquit=false;ishelp=false;isplay=true;}
   	else if(isquit){isquit=false;ishelp=false;isplay=true;}
   	}
@@ -56,7 +56,7 @@ public Texture load_text;
 		float scaleY = Screen.height / native_height;
 		
 		// Scale the GUI using a transformation matrix.
-		GUI.matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3(scaleX, scaleY, 1)); 
+		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(scaleX, scaleY, 1)); 
 	if(isplay){
 		GUI.DrawTexture(new Rect(20,50,title.width*2,title.height*2),title);
  	if(GUI.Button(new Rect(360, 400, 335, 276),"",play_btn))
@@ -122,9 +122,9 @@ public Texture load_text;
 					}
 					else if(ishelp)
 					{
-						GUI.DrawTexture(new Rect(0,0,1280,800),help_bg);
+						GUI.DrawTexture(new Rect(0,0,native_width,native_height),help_bg);
 						// An invisible button over the whole screen closes help with any tap.
-						if(GUI.Button(new Rect(0,0,1280,800),"",ls))
+						if(GUI.Button(new Rect(0,0,native_width,native_height),"",ls))
 					{
 						isquit=false;
 						ishelp=false;
