@@ -58,7 +58,7 @@ public abstract class Fresh
 public class Jobs : Fresh
 {
     [Fact]
-    public void J1_MainMenu()
+    public void MainMenu()
     {
         Game.Load("mainmenu");
         Assert.Contains("texture title", Shown());
@@ -99,7 +99,7 @@ public class Jobs : Fresh
     }
 
     [Fact]
-    public void J2_PopupPlayLoadsRunAtNormalSpeed()
+    public void PopupPlayLoadsRunAtNormalSpeed()
     {
         Game.Load("mainmenu");
         Assert.Contains("button play (640, 533.3, 256, 256)", Shown());
@@ -110,7 +110,7 @@ public class Jobs : Fresh
     }
 
     [Fact]
-    public void J3_FirstTapStartsTheRun()
+    public void FirstTapStartsTheRun()
     {
         Run();
         Assert.Equal("Run Cat", State);
@@ -122,7 +122,7 @@ public class Jobs : Fresh
     }
 
     [Fact]
-    public void J4_SwipeUpJumpsAndLands()
+    public void SwipeUpJumpsAndLands()
     {
         Run();
         Until(() => At.z >= 75);
@@ -141,7 +141,7 @@ public class Jobs : Fresh
     }
 
     [Fact]
-    public void J5_SwipeDownRolls()
+    public void SwipeDownRolls()
     {
         Run();
         var body = (CharacterController)Runner.GetComponent(typeof(CharacterController));
@@ -157,7 +157,7 @@ public class Jobs : Fresh
     }
 
     [Fact]
-    public void J6_CoinCountsAndComesBack()
+    public void CoinCountsAndComesBack()
     {
         Run();
         var start = Time.time;
@@ -175,7 +175,7 @@ public class Jobs : Fresh
     }
 
     [Fact]
-    public void J7_StarSpinsAndIsTaken()
+    public void StarSpinsAndIsTaken()
     {
         Run();
         var star = GameObject.Find("Star");
@@ -188,7 +188,7 @@ public class Jobs : Fresh
     }
 
     [Fact]
-    public void J8_HurdleEndsTheRun()
+    public void HurdleEndsTheRun()
     {
         Run();
         Until(() => State == "Dead");
@@ -210,7 +210,7 @@ public class Jobs : Fresh
     }
 
     [Fact]
-    public void J9_GameOverButtons()
+    public void GameOverButtons()
     {
         Run();
         Die();
@@ -224,7 +224,7 @@ public class Jobs : Fresh
     }
 
     [Fact]
-    public void J10_CheckpointRevive()
+    public void CheckpointRevive()
     {
         PlayerPrefs.SetInt("cc", 100);
         Run();
@@ -242,7 +242,7 @@ public class Jobs : Fresh
     }
 
     [Fact]
-    public void J11_Pause()
+    public void Pause()
     {
         Run();
         Game.Escape();
@@ -262,7 +262,7 @@ public class Jobs : Fresh
     }
 
     [Fact]
-    public void J12_Hud()
+    public void Hud()
     {
         PlayerPrefs.SetInt("high", 77);
         Run();
@@ -274,7 +274,7 @@ public class Jobs : Fresh
     }
 
     [Fact]
-    public void J13_TutorialHints()
+    public void TutorialHints()
     {
         Run(hints: true);
         Until(() => Time.timeScale == 0);
@@ -300,7 +300,7 @@ public class Jobs : Fresh
     }
 
     [Fact]
-    public void J14_CameraTriggers()
+    public void CameraTriggers()
     {
         Run();
         PastHurdles();
@@ -315,7 +315,7 @@ public class Jobs : Fresh
     }
 
     [Fact]
-    public void J15_MovingBridgeCarriesTheRunner()
+    public void MovingBridgeCarriesTheRunner()
     {
         Game.Load("RingRunway");
         var bridge = GameObject.Find("Bridge").transform;
@@ -337,7 +337,7 @@ public class Jobs : Fresh
     }
 
     [Fact]
-    public void J16_RunningSound()
+    public void RunningSound()
     {
         Game.Load("RingRunway");
         Assert.DoesNotContain("loop running", Shown());
@@ -351,7 +351,7 @@ public class Jobs : Fresh
     }
 
     [Fact]
-    public void J17_FpsDisplay()
+    public void FpsDisplay()
     {
         Game.Load("RingRunway");
         Game.Wait(1.1f);
@@ -359,7 +359,7 @@ public class Jobs : Fresh
     }
 
     [Fact]
-    public void J18_BackdropScaling()
+    public void BackdropScaling()
     {
         Game.Load("mainmenu");
         Game.Wait(1 / 60f);
@@ -368,7 +368,7 @@ public class Jobs : Fresh
     }
 
     [Fact]
-    public void J19_Circling()
+    public void Circling()
     {
         Game.Load("mainmenu");
         Game.Wait(9);
@@ -376,7 +376,7 @@ public class Jobs : Fresh
     }
 
     [Fact]
-    public void J20_EndGameStopsControls()
+    public void EndGameStopsControls()
     {
         Run();
         Runner.SendMessage("OnEndGame");
